@@ -107,15 +107,15 @@ namespace ReaderOutputSetup.Tests
                 {
                     Assert.Equal((int)g.MeasureString("Power", edit.Font).Width + 10, Box(edit).Left);
                 }
-                int grey = 0;
+                int drawn = 0;
                 for (int x = Box(edit).Right; x < bitmap.Width; x++)
                 {
                     for (int y = 0; y < bitmap.Height; y++)
                     {
-                        if (bitmap.GetPixel(x, y).ToArgb() != edit.BackColor.ToArgb()) grey++;
+                        if (bitmap.GetPixel(x, y).ToArgb() != edit.BackColor.ToArgb()) drawn++;
                     }
                 }
-                Assert.True(grey > 0);
+                Assert.True(drawn > 0);
             }
         }
 
