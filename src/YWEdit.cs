@@ -125,13 +125,15 @@ namespace ReaderOutputSetup
         {
             get
             {
-                int rtn = 0;
-                // A failed parse leaves rtn at 0.
-                int.TryParse(textBox1.Text.Trim(),out rtn);
+                long rtn = 0;
+                // A failed parse leaves rtn at 0. A long takes the digits that overflow an int,
+                // so those are capped at MaxValue below too.
+                long.TryParse(textBox1.Text.Trim(),out rtn);
                 // Only the upper bound is enforced here; Num keystrokes allow only digits, so
-                // typed input cannot be negative.
+                // typed input cannot be negative. Text below the int range still reads as 0.
                 if (rtn>maxvalue)rtn=maxvalue;
-                return rtn;
+                if (rtn<int.MinValue)rtn=0;
+                return (int)rtn;
             }
             set
             {
@@ -177,21 +179,25 @@ namespace ReaderOutputSetup
             {
                 // The hover colour is drawn at alpha 125 over the control, so the background shows
                 // through.
-                dc.FillRectangle(new SolidBrush(Color.FromArgb(125,hovercolor)),
-                    cellrect);
+                using (SolidBrush brush = new SolidBrush(Color.FromArgb(125,hovercolor)))
+                {
+                    dc.FillRectangle(brush, cellrect);
+                }
                 // While the box has focus, its highlight colour from textBox1_Enter is left
                 // unchanged.
                 if (!textBox1.Focused)textBox1.BackColor = hovercolor;
             }
             else
             {
-                dc.FillRectangle(new SolidBrush(this.BackColor), 
-                    cellrect);
+                using (SolidBrush brush = new SolidBrush(this.BackColor))
+                {
+                    dc.FillRectangle(brush, cellrect);
+                }
                 if (!textBox1.Focused)textBox1.BackColor = this.BackColor;
             }
             dc.DrawString(caption, 
                 this.Font, 
-                new SolidBrush(Color.Black), 
+                Brushes.Black, 
                 new PointF(5,5));
             SizeF size = dc.MeasureString(caption, this.Font);
             // The box is placed 10 pixels after the measured caption width, so it moves whenever
@@ -202,13 +208,13 @@ namespace ReaderOutputSetup
             // box width set by EditMode.
             dc.DrawString(detailtext, 
                 detailtextfont, 
-                new SolidBrush(Color.Gray), 
+                Brushes.Gray, 
                 textBox1.Location.X+textBox1.Width+5,10);
             if (this.Focused)
             {
                 Rectangle rect = cellrect;
                 rect.Inflate(new Size(-1,-1));
-                dc.DrawRectangle(new Pen(new SolidBrush(Color.Gray)),
+                dc.DrawRectangle(Pens.Gray,
                     rect);
             }
         }
