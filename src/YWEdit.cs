@@ -239,7 +239,6 @@ namespace ReaderOutputSetup
                 if (
                     !(
                         (e.KeyChar >= '0' && e.KeyChar <= '9') ||
-                        (e.KeyChar >= '0' && e.KeyChar <= '9') ||
                         (e.KeyChar >= Convert.ToByte('A') && e.KeyChar <= Convert.ToByte('F')) ||
                         (e.KeyChar >= Convert.ToByte('a') && e.KeyChar <= Convert.ToByte('f')) ||
                         (e.KeyChar == 0x08)
