@@ -239,8 +239,8 @@ namespace ReaderOutputSetup
                 if (
                     !(
                         (e.KeyChar >= '0' && e.KeyChar <= '9') ||
-                        (e.KeyChar >= Convert.ToByte('A') && e.KeyChar <= Convert.ToByte('F')) ||
-                        (e.KeyChar >= Convert.ToByte('a') && e.KeyChar <= Convert.ToByte('f')) ||
+                        (e.KeyChar >= 'A' && e.KeyChar <= 'F') ||
+                        (e.KeyChar >= 'a' && e.KeyChar <= 'f') ||
                         (e.KeyChar == 0x08)
                      )
                     )
@@ -251,12 +251,12 @@ namespace ReaderOutputSetup
                 else
                 {
                     if (
-                        (e.KeyChar >= Convert.ToByte('a') && e.KeyChar <= Convert.ToByte('f'))
+                        (e.KeyChar >= 'a' && e.KeyChar <= 'f')
                         )
                     {
                         // Lower-case a-f is converted to upper case, so hex text is always stored
                         // upper-case when typed.
-                        e.KeyChar = Convert.ToChar(e.KeyChar - Convert.ToByte('a') + Convert.ToByte('A'));
+                        e.KeyChar = Convert.ToChar(e.KeyChar - 'a' + 'A');
                     }
                 }
             }
