@@ -241,7 +241,7 @@ namespace ReaderOutputSetup
                         (e.KeyChar >= '0' && e.KeyChar <= '9') ||
                         (e.KeyChar >= 'A' && e.KeyChar <= 'F') ||
                         (e.KeyChar >= 'a' && e.KeyChar <= 'f') ||
-                        (e.KeyChar == 0x08)
+                        (e.KeyChar == (char)Keys.Back)
                      )
                     )
                 {
@@ -265,7 +265,7 @@ namespace ReaderOutputSetup
                 if (
                     !(
                         (e.KeyChar >= '0' && e.KeyChar <= '9') ||
-                        (e.KeyChar == 0x08)
+                        (e.KeyChar == (char)Keys.Back)
                      )
                     )
                 {
